@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK
+{
+  [Guid("A6A7BB71-787F-45A7-B47D-4FA549B46B2B")]
+  [ComVisible(true)]
+  public enum PreProcessingStepType : long
+  {
+    LoadAndMap = 0x64,
+    Statistics = 0xC8,
+    VAndV = 0x12C,
+    Export = 0x190
+  }
+}
