@@ -26,14 +26,14 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK
         /// <param name="name">The name of the package.</param>
         public PreProcessorConfigurationPackage(string path, string name)
         {
-            if (!path.EndsWith("\\"))
-                path = path + "\\";
+            if (!path.EndsWith(Path.DirectorySeparatorChar))
+                path = path + Path.DirectorySeparatorChar;
 
             _configData = PreProcessorConfig.NewFromScratch(path, name);
             _packagePath = Path.Combine(path, name);
 
-            if (!_packagePath.EndsWith("\\"))
-                _packagePath = _packagePath + "\\";
+            if (!_packagePath.EndsWith(Path.DirectorySeparatorChar))
+                _packagePath = _packagePath + Path.DirectorySeparatorChar;
         }
 
        /// <summary>
@@ -43,8 +43,8 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK
         /// <param name="path">The package path</param>
        public PreProcessorConfigurationPackage(string path)
         {
-            if (!path.EndsWith("\\"))
-                path = path + "\\";
+            if (!path.EndsWith(Path.DirectorySeparatorChar))
+                path = path + Path.DirectorySeparatorChar;
 
             _configData = PreProcessorConfig.NewFromJson(path);
             _packagePath = path;

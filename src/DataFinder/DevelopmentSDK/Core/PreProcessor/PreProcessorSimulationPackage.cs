@@ -239,13 +239,13 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK.PreProcessor
       {
         string fullStoPath = Path.GetPathRoot(destinationPath);
         string relPath = Path.GetDirectoryName(destinationPath);
-        relPath = relPath.Replace(fullStoPath, "");
+        relPath = relPath.Substring(fullStoPath.Length);
 
-        if (!fullStoPath.EndsWith(@"\"))
-          fullStoPath = fullStoPath + @"\";
+        if (!fullStoPath.EndsWith(Path.DirectorySeparatorChar))
+          fullStoPath = fullStoPath + Path.DirectorySeparatorChar;
 
-        if (relPath.Length > 0 && !relPath.EndsWith(@"\"))
-          relPath = relPath + @"\";
+        if (relPath.Length > 0 && !relPath.EndsWith(Path.DirectorySeparatorChar))
+          relPath = relPath + Path.DirectorySeparatorChar;
 
         string fileName = Path.GetFileNameWithoutExtension(_rawDataFileNamePath);
 

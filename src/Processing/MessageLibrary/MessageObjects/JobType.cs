@@ -1,0 +1,10 @@
+namespace NationalInstruments.TDM.Processing.MessageLibrary.MessageObjects
+{
+    public enum JobType
+    {
+        ProcessingMapAndReadBin,
+        ProcessingStat,
+        ProcessingVAndV,
+        ProcessingExport
+    }
+}
