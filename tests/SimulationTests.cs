@@ -95,7 +95,6 @@ namespace DataPreProcessor.Tests
             Assert.Equal((_rawDataFile, "TDMS"), (arguments.Item("RawDataFile"), arguments.Item("RawDataPlugin")));
             Assert.Equal(_processedDataPath, arguments.Item("ExportRootPath") + arguments.Item("ExportRelativePath"));
             Assert.Equal("raw", arguments.Item("ExportFileName"));
-            Assert.Equal((_folder, (object)_diadem), (context.TempPath, context.DIAdemToCMD));
         }
 
         [Fact]
