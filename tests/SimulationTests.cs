@@ -95,6 +95,10 @@ namespace DataPreProcessor.Tests
             Assert.Equal((_rawDataFile, "TDMS"), (arguments.Item("RawDataFile"), arguments.Item("RawDataPlugin")));
             Assert.Equal(_processedDataPath, arguments.Item("ExportRootPath") + arguments.Item("ExportRelativePath"));
             Assert.Equal("raw", arguments.Item("ExportFileName"));
+
+            _simulation.ProcessedDataPath = _processedDataPath.TrimEnd(Path.DirectorySeparatorChar);
+            arguments = _simulation.GetEventContextObject(PreProcessingStepType.Export, _folder).JobArguments;
+            Assert.Equal(_processedDataPath, arguments.Item("ExportRootPath") + arguments.Item("ExportRelativePath"));
         }
 
         [Fact]
@@ -103,7 +107,10 @@ namespace DataPreProcessor.Tests
             dynamic received = null;
             _diadem.Hook(_simulation.GetEventName(PreProcessingStepType.LoadAndMap), context => received = context);
 
-            IPreProcessorSimulationResult result = _simulation.CallProcessingEvent(PreProcessingStepType.LoadAndMap);
+            IPreProcessorSimulationResult result = _simulation.CallProcessingEvent(PreProcessingStepType.Export);
+            Assert.Equal(-1, result.ReturnCode);
+
+            result = _simulation.CallProcessingEvent(PreProcessingStepType.LoadAndMap);
             Assert.Equal(0, result.ReturnCode);
             Assert.Equal(_rawDataFile, (string)received.JobArguments.Item("RawDataFile"));
 

@@ -211,6 +211,9 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK.PreProcessor
                 return new PreProcessorSimulationResult(-1, error);
               }
             }
+
+            if (!blProcessingSucceed)
+              return new PreProcessorSimulationResult(-1, strStatus);
           }
         }
       }
@@ -238,7 +241,7 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK.PreProcessor
         (processingStep == PreProcessingStepType.Export))
       {
         string fullStoPath = Path.GetPathRoot(destinationPath);
-        string relPath = Path.GetDirectoryName(destinationPath);
+        string relPath = Path.TrimEndingDirectorySeparator(destinationPath);
         relPath = relPath.Substring(fullStoPath.Length);
 
         if (!fullStoPath.EndsWith(Path.DirectorySeparatorChar))
