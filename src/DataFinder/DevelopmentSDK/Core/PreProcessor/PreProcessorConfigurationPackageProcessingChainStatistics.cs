@@ -10,7 +10,6 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK.PreProcessor
     public class PreProcessorConfigurationPackageProcessingChainStatistics: IPreProcessorConfigurationPackageProcessingChainStatistics
     {
         private PreProcessorConfig _configData;
-        private bool _name;
 
         public PreProcessorConfigurationPackageProcessingChainStatistics(PreProcessorConfig configData)
         {
