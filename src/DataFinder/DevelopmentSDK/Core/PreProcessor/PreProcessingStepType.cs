@@ -7,9 +7,9 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK
   [ComVisible(true)]
   public enum PreProcessingStepType : long
   {
-    LoadAndMap = 0x64,
-    Statistics = 0xC8,
-    VAndV = 0x12C,
-    Export = 0x190
+    LoadAndMap = 100,
+    Statistics = 200,
+    VAndV = 300,
+    Export = 400
   }
 }
