@@ -240,19 +240,19 @@ namespace NationalInstruments.TDM.DataFinder.DevelopmentSDK.PreProcessor
       if ((processingStep == PreProcessingStepType.VAndV) ||
         (processingStep == PreProcessingStepType.Export))
       {
-        string fullStoPath = Path.GetPathRoot(destinationPath);
+        string rootPath = Path.GetPathRoot(destinationPath);
         string relPath = Path.TrimEndingDirectorySeparator(destinationPath);
-        relPath = relPath.Substring(fullStoPath.Length);
+        relPath = relPath.Substring(rootPath.Length);
 
-        if (!fullStoPath.EndsWith(Path.DirectorySeparatorChar))
-          fullStoPath = fullStoPath + Path.DirectorySeparatorChar;
+        if (!rootPath.EndsWith(Path.DirectorySeparatorChar))
+          rootPath = rootPath + Path.DirectorySeparatorChar;
 
         if (relPath.Length > 0 && !relPath.EndsWith(Path.DirectorySeparatorChar))
           relPath = relPath + Path.DirectorySeparatorChar;
 
         string fileName = Path.GetFileNameWithoutExtension(_rawDataFileNamePath);
 
-        procArgs.ExportRootPath = fullStoPath;
+        procArgs.ExportRootPath = rootPath;
         procArgs.ExportRelativePath = relPath;
         procArgs.ExportFileName = fileName;
       }
